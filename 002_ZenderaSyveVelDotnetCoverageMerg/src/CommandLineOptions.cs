@@ -1,5 +1,4 @@
 using CommandLine;
-using CommandLine.Text;
 using System.IO;
 
 namespace Zendera.SyveVel.Dotnet.CoverageMerger {
@@ -16,21 +15,18 @@ namespace Zendera.SyveVel.Dotnet.CoverageMerger {
         [Option('d', "dir", Required = false, HelpText = "The directory to search for .coverage files in. Must not be used together with -i.")]
         public string CoverageDirectory { get; set; }
 
-        [Option('o', "out", DefaultValue = DefaultOutputFilename, HelpText = "Path to the merged coverage report XML output file or name of the file in the working directory.")]
+        [Option('o', "out", Default = DefaultOutputFilename, HelpText = "Path to the merged coverage report XML output file or name of the file in the working directory.")]
         public string OutputFile { get; set; } = DefaultOutputFilename;
 
-        [Option("utf-8", DefaultValue = false, HelpText = "Whether to use UTF-8 to encode the XML output rather than UTF-16.")]
+        [Option("utf-8", Default = false, HelpText = "Whether to use UTF-8 to encode the XML output rather than UTF-16.")]
         public bool IsUtf8 { get; set; }
-
-        [HelpOption]
-        public string GetUsage() => HelpText.AutoBuild(this, current => HelpText.DefaultParsingErrorsHandler(this, current));
 
         public bool HasJson() => InputFile != null;
 
         public CommandLineOptions(string[] args) {
-            // Strict parsing rejects unknown or malformed arguments instead of silently ignoring
-            // them.
-            if (!Parser.Default.ParseArgumentsStrict(args, this)) {
+            // The parser fills this instance and rejects unknown or malformed arguments instead of
+            // silently ignoring them; for --help it writes the usage itself.
+            if (Parser.Default.ParseArguments(() => this, args).Tag != ParserResultType.Parsed) {
                 throw new ExecutionException("Could not parse commandline arguments");
             }
             ValidateInputProvided();
@@ -58,11 +54,10 @@ namespace Zendera.SyveVel.Dotnet.CoverageMerger {
                 OutputFile = Path.Combine(OutputFile, DefaultOutputFilename);
             }
 
-            // For a bare file name this is empty, not null, so Directory.Exists returns false and
-            // the check below throws for it.
+            // For a bare file name this is empty, not null: the file goes to the working directory.
             string outputDirectory = Path.GetDirectoryName(OutputFile);
 
-            if (outputDirectory != null && !Directory.Exists(outputDirectory)) {
+            if (!string.IsNullOrEmpty(outputDirectory) && !Directory.Exists(outputDirectory)) {
                 throw new ExecutionException($"The output would be written to a not existing directory: {outputDirectory}");
             }
         }

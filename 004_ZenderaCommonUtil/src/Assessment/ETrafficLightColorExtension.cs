@@ -57,7 +57,7 @@ namespace Zendera.Common.Util.Assessment {
 		/// <summary>
 		/// Matches case-insensitively and returns null instead of throwing when nothing matches.
 		/// </summary>
-		public static ETrafficLightColor? ValueOf(string name) {
+		public static ETrafficLightColor? ValueOf(this string name) {
 
 			ETrafficLightColor color;
 			if (Enum.TryParse<ETrafficLightColor>(name, true, out color)) {

@@ -14,7 +14,7 @@ namespace Zendera.Common.Util.String {
 		/// Lazy. Null yields nothing, and a trailing newline adds no empty last line: "a\nb\n"
 		/// gives "a", "b".
 		/// </summary>
-		public static IEnumerable<string> SplitLines(string input) {
+		public static IEnumerable<string> SplitLines(this string input) {
 
 			if (input != null) {
 				using (StringReader reader = new StringReader(input)) {
@@ -61,7 +61,7 @@ namespace Zendera.Common.Util.String {
 		/// <summary>
 		/// Upper-case, two digits per byte: {0x0F, 0xA0} gives "0FA0".
 		/// </summary>
-		public static string EncodeAsHex(byte[] data) {
+		public static string EncodeAsHex(this byte[] data) {
 
 			char[] result = new char[data.Length * 2];
 			for (int i = 0; i < data.Length; i++) {
