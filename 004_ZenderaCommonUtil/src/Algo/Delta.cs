@@ -18,8 +18,8 @@ namespace Zendera.Common.Util.Algo {
 	public class Delta<E> {
 
 		/// <summary>
-		/// These fields set the length checks in ForwardPatch and BackwardPatch, while the N and M
-		/// properties are never assigned here and stay 0.
+		/// These fields set the length checks in ForwardPatch and BackwardPatch, and the N and M
+		/// properties return them.
 		/// </summary>
 		private int n;
 		private int m;
@@ -45,12 +45,12 @@ namespace Zendera.Common.Util.Algo {
 		/// <summary>
 		/// Returns the size of the bigger, not sorted, list.
 		/// </summary>
-		public int N { get; private set; }
+		public int N { get { return n; } }
 
 		/// <summary>
 		/// Returns the size of the smaller, not sorted, list.
 		/// </summary>
-		public int M { get; private set; }
+		public int M { get { return m; } }
 
 		/// <summary>
 		/// Contains for every index of the delta the position of matched T element in the modified list b.
