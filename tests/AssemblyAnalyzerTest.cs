@@ -27,7 +27,7 @@ namespace Zendera.Tests {
 
             Assert.Equal(Library, (string)entry["Path"]);
             Assert.Equal("Zendera.Common.Util", (string)entry["Name"]);
-            Assert.Equal("0.0.0.0", (string)entry["Version"]);
+            Assert.Equal("1.0.0.0", (string)entry["Version"]);
             Assert.Contains(entry["References"], r => ((string)r).StartsWith("System.Drawing,"));
             Assert.Contains(entry["Types"], t => (string)t == "Zendera.Common.Util.Review.Rating");
             Assert.Null(entry["Error"].ToObject<string>());
