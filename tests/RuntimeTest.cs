@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Net;
+using System.Runtime.CompilerServices;
 using Xunit;
 using Zendera.Common.Util;
 using Zendera.Common.Util.Language;
@@ -74,6 +75,27 @@ namespace Zendera.Tests {
             } finally {
                 ServicePointManager.SecurityProtocol = original;
             }
+        }
+
+        [Fact]
+        public void DisposedEnhancedTlsSecurityLeavesALaterInstanceInForce() {
+            SecurityProtocolType original = ServicePointManager.SecurityProtocol;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
+            try {
+                DisposeOneInstance();
+                using (new EnhancedTlsSecurity()) {
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    Assert.Equal(SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12, ServicePointManager.SecurityProtocol);
+                }
+            } finally {
+                ServicePointManager.SecurityProtocol = original;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void DisposeOneInstance() {
+            new EnhancedTlsSecurity().Dispose();
         }
 
         [Fact]

@@ -46,6 +46,16 @@ namespace Zendera.Tests {
         }
 
         [Fact]
+        public void FailureSetsExitCodeOne() {
+            try {
+                StyleCopExecutor.Main(new[] { "-f", Path.Combine(dir, "A.cs"), "-o", "" });
+                Assert.Equal(1, Environment.ExitCode);
+            } finally {
+                Environment.ExitCode = 0;
+            }
+        }
+
+        [Fact]
         public void ListFileEntriesAreJoinedToTheWorkingDirectory() {
             string list = Path.Combine(dir, "files.txt");
             File.WriteAllText(list, "  A.cs  \n\n");

@@ -30,6 +30,7 @@ namespace Zendera.Tests {
         public void PatternIsAnchoredAndCaseOptional() {
             Assert.False(new Pattern("a.c").IsMatch("xabcx"));
             Assert.True(new Pattern("^a.c$").IsMatch("abc"));
+            Assert.False(new Pattern("ab|cd").IsMatch("abx"));
             Assert.True(AntPatternUtils.ConvertPattern("*.CS", false).IsMatch("a.cs"));
         }
 
@@ -59,8 +60,8 @@ namespace Zendera.Tests {
             Assert.Equal(4, converter.GetLineCount());
             Assert.Equal(new[] { 0, 3, 7, 10 }, new[] { 1, 2, 3, 4 }.Select(converter.GetOffset));
             Assert.Equal(new[] { 1, 1, 2, 3, 4, 4 }, new[] { 0, 2, 3, 9, 10, 99 }.Select(converter.GetLine));
-            Assert.True(converter.IsValidLine(5));
-            Assert.Throws<ArgumentException>(() => converter.GetOffset(6));
+            Assert.False(converter.IsValidLine(5));
+            Assert.Throws<ArgumentException>(() => converter.GetOffset(5));
             Assert.Throws<ArgumentException>(() => converter.GetLine(-1));
             Assert.Equal(1, new LineOffsetConverter("").GetLineCount());
         }

@@ -105,6 +105,8 @@ namespace Zendera.SyveVel.Dotnet.AssemblyAnalyzer
                 info.Types.UnionWith(GetNestedTypes(module.Types).Where(IsTypeIncluded).Select(type => type.FullName));
             }
 
+            // Releases the file that ReadAssembly keeps open.
+            assembly.Dispose();
             return info;
         }
 

@@ -124,9 +124,10 @@ namespace Zendera.SyveVel.Dotnet.StyleCopExecutor
 
                 runner.Start(new[] { project }, true);
             } catch (Exception exception) {
-                // Every failure, including an unreadable settings or output path, is logged and
-                // swallowed, so the process still exits normally.
+                // Every failure StyleCop throws, such as an empty output path, is logged and the
+                // exit code set to 1, so a build notices that no report was produced.
                 logger.Error(exception, "Error executing StyleCop");
+                Environment.ExitCode = 1;
             }
         }
 

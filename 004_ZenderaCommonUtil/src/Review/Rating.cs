@@ -151,9 +151,9 @@ namespace Zendera.Common.Util.Review {
 		/// Updates the hash that is calculated for the given line depending on the type of file.
 		/// </summary>
 		private void UpdateHash(string line, MD5 md5) {
-			// Any line containing the tag text is skipped entirely, so other code on the tag line
-			// never affects the hash.
-			if (line.Contains(RatingTag)) {
+			// Any line containing the tag text, in any letter case as the pattern reads it, is
+			// skipped entirely, so other code on the tag line never affects the hash.
+			if (line.IndexOf(RatingTag, StringComparison.OrdinalIgnoreCase) >= 0) {
 				// ignore the tag line for the hash calculation
 				return;
 			}

@@ -31,6 +31,7 @@ namespace Zendera.Common.Util.Runtime {
 			if (ServicePointManager.SecurityProtocol == modifiedProtocol) {
 				ServicePointManager.SecurityProtocol = originalProtocol;
 			}
+			GC.SuppressFinalize(this);
 
 		}
 

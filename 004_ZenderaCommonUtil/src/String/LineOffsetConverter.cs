@@ -10,7 +10,11 @@ namespace Zendera.Common.Util.String {
 	/// </summary>
 	public class LineOffsetConverter : ManagedIntArray {
 
+		private readonly int length;
+
 		public LineOffsetConverter(string s) {
+
+			length = s.Length;
 
 			char[] characters = s.ToCharArray();
 			for (int i = 0; i < characters.Length; i++) {
@@ -51,11 +55,11 @@ namespace Zendera.Common.Util.String {
 		}
 
 		/// <summary>
-		/// Allows Size + 1, the empty line after a final terminator.
+		/// Allows Size + 1 only as the empty line after a final terminator.
 		/// </summary>
 		public bool IsValidLine(int line) {
 
-			return 1 <= line && line <= Size + 1;
+			return 1 <= line && line <= Size + 1 && (line == 1 || Array[line - 2] < length);
 
 		}
 

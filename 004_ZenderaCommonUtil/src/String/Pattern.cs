@@ -14,15 +14,13 @@ namespace Zendera.Common.Util.String {
 		}
 
 		/// <summary>
-		/// Anchors the expression so it must match the whole input: "a.c" becomes "^a.c$".
+		/// Anchors the expression so it must match the whole input: "a|b" becomes "^(?:a|b)$", so
+		/// the anchors hold for every alternative.
 		/// </summary>
 		private static string ToExactPattern(string pattern) {
 
-			if (!pattern.StartsWith("^")) {
-				pattern = "^" + pattern;
-			}
-			if (!pattern.EndsWith("$")) {
-				pattern += "$";
+			if (!pattern.StartsWith("^") || !pattern.EndsWith("$")) {
+				pattern = "^(?:" + pattern + ")$";
 			}
 			return pattern;
 
