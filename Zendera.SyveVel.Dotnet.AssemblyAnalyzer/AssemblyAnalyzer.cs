@@ -20,7 +20,7 @@ namespace Zendera.SyveVel.Dotnet.AssemblyAnalyzer
             "System.CodeDom.Compiler.GeneratedCodeAttribute", "System.Runtime.CompilerServices.CompilerGeneratedAttribute"
         };
 
-        private const string CommadLineParameterPrefix = "--";
+        private const string CommandLineParameterPrefix = "--";
 
         private readonly List<string> assemblies = new List<string>();
 
@@ -135,11 +135,11 @@ namespace Zendera.SyveVel.Dotnet.AssemblyAnalyzer
 
         private static bool ParseAsCommandLineParameter(AssemblyAnalyzer analyzer, string arg)
         {
-            if (!arg.StartsWith(CommadLineParameterPrefix)) {
+            if (!arg.StartsWith(CommandLineParameterPrefix)) {
                 return false;
             }
 
-            var param = arg.Substring(CommadLineParameterPrefix.Length);
+            var param = arg.Substring(CommandLineParameterPrefix.Length);
             // The comparison is exact and case-sensitive, so "--Pretty" is reported as unknown and
             // ends the process with exit code -1 before anything is analyzed.
             switch (param) {
