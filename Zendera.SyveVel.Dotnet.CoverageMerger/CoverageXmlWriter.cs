@@ -28,13 +28,13 @@ namespace Zendera.SyveVel.Dotnet.CoverageMerger {
             }
 
             // FileMode.Create truncates any existing output file.
-            using (var memoryStream = new FileStream(outputFile, FileMode.Create)) {
+            using (var fileStream = new FileStream(outputFile, FileMode.Create)) {
                 var settings = new XmlWriterSettings {
                     Indent = true,
                     OmitXmlDeclaration = false,
                     Encoding = Encoding
                 };
-                using (XmlWriter xmlWriter = XmlWriter.Create(memoryStream, settings)) {
+                using (XmlWriter xmlWriter = XmlWriter.Create(fileStream, settings)) {
                     coverageDS.WriteXml(xmlWriter, XmlWriteMode.WriteSchema);
                 }
             }
