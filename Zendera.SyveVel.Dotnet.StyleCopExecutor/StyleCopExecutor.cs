@@ -137,19 +137,19 @@ namespace Zendera.SyveVel.Dotnet.StyleCopExecutor
         /// <param name="project">The project.</param>
         /// <param name="console">The console.</param>
         /// <param name="file">The file.</param>
-        private void AddFileToCodeProject(CodeProject project, StyleCopConsole console, string @file) {
-            @file = @file.Trim();
+        private void AddFileToCodeProject(CodeProject project, StyleCopConsole console, string file) {
+            file = file.Trim();
             if (!string.IsNullOrEmpty(WorkingDirectory)) {
                 // With an absolute file path, Path.Combine returns that path unchanged and the
                 // working directory has no effect.
-                @file = Path.Combine(WorkingDirectory, @file);
+                file = Path.Combine(WorkingDirectory, file);
             }
 
             try {
-                console.Core.Environment.AddSourceCode(project, @file, null);
+                console.Core.Environment.AddSourceCode(project, file, null);
             } catch (PathTooLongException) {
-                // The warning shows the trimmed name from the list rather than the combined path,
-                // and the skipped file does not stop the run.
+                // The warning shows the path as joined to the working directory, and the skipped
+                // file does not stop the run.
                 logger.Warning("Skipping file, as the path '{0}' is too long.", file);
             }
         }
