@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Zendera.Common.Util.Algo {
 
@@ -84,7 +83,7 @@ namespace Zendera.Common.Util.Algo {
 		public IList<E> ForwardPatch(IList<E> a) {
 			// When the delta was built with a limit, n can be the shortened length from Diff
 			// rather than the full list length.
-			if (a.Count() != n) {
+			if (a.Count != n) {
 				throw new ArgumentException("Input word must be of size " + n);
 			}
 			return DoPatch(a, new List<E>(m), 1);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Zendera.Common.Util.Algo {
 	/// <summary>
@@ -94,13 +93,13 @@ namespace Zendera.Common.Util.Algo {
 					// because you are adding elements from model 'b'.
 					// We would have inserted this element into model 'a'.
 					delta.Position[i] = y + 1;
-					delta.T[i] = b.ElementAt(y);
+					delta.T[i] = b[y];
 				}
 				else {
 					// Ok, you come from an insert ('delete from a') cycle,
 					// because you are not adding elements, but deleting elements from the source model 'a'
 					delta.Position[i] = -x - 1;
-					delta.T[i] = a.ElementAt(x);
+					delta.T[i] = a[x];
 				}
 				diffMinus = diffPlus;
 			}
@@ -226,7 +225,7 @@ namespace Zendera.Common.Util.Algo {
 
 					// If we reached the end (x == n, y == m), we break the loop
 					// because we know that we reached the best length (final time step).
-					if (((x >= n)) && (y >= m)) {
+					if (x >= n && y >= m) {
 						// Returns the size of the edit script, which equals marking both wrapper elements.
 						// The index of the last marked start array.
 						size = t;
